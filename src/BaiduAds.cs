@@ -73,6 +73,12 @@ public class BaiduAds : MonoBehaviour
         get { return instance.m_VideoAd;}
     }
 
+    BaiduRewardedAd m_RewardedAd;
+    public static BaiduRewardedAd rewardedAd
+    {
+        get { return instance.m_RewardedAd;}
+    }
+
     BaiduExitAd m_ExitAd;
     public static BaiduExitAd exitAd
     {
@@ -113,6 +119,9 @@ public class BaiduAds : MonoBehaviour
         m_VideoAd = new BaiduVideoAd();
         m_VideoAd.InitData(baiduVideoAdPID,videoADUsePreload,videoADPreloadTime,videoADPreloadLimitTimes,videoADWaitTimes);
 
+        m_RewardedAd = new BaiduRewardedAd();
+        m_RewardedAd.InitData(baiduVideoAdPID,videoADUsePreload,videoADPreloadTime,videoADPreloadLimitTimes,videoADWaitTimes);
+
         m_ExitAd = new BaiduExitAd();
         m_ExitAd.InitData(baiduExitAdPID);
 
@@ -127,7 +136,7 @@ public class BaiduAds : MonoBehaviour
     }
 
     /// <summary>
-    /// Only these four need a per-frame tick, for their retry timers and the Escape check.
+    /// Only these five need a per-frame tick, for their retry timers and the Escape check.
     /// Notification and rate-us have no Update.
     /// </summary>
     void Update() {
@@ -137,6 +146,10 @@ public class BaiduAds : MonoBehaviour
 
         if(m_VideoAd != null){
             m_VideoAd.Update();
+        }
+
+        if(m_RewardedAd != null){
+            m_RewardedAd.Update();
         }
 
         if(m_ExitAd != null){

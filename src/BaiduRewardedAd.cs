@@ -31,11 +31,11 @@ public class BaiduRewardedAd {
         if (rewardedAd == null)
             return;
 
-        if (rewardedAd.IsReadyToShow()) {
-            // Cleared before the interstitial check, so a refused call also resets any earlier
-            // reward result.
-            isComplete = false;
+        // Cleared before the interstitial check, so a refused call also resets any earlier
+        // reward result.
+        isComplete = false;
 
+        if (rewardedAd.IsReadyToShow()) {
             if(BaiduAds.interstitialAd != null && BaiduAds.interstitialAd.isShow){
                 BaiduAds.Trace("插屏广告展示中，不播放视频广告", BaiduAds.interstitialAd.isShow);
                 return;
