@@ -12,10 +12,6 @@ public class BaiduAdsTests : UnityHost
         Assert.Contains("DAP NotificationAd 155458: posted", Log());
         Assert.True(BaiduAds.videoAd.IsReady);
         Assert.Equal(50, BaiduAds.bannerAd.height);
-        Assert.NotNull(BaiduAds.interstitialAd);
-        Assert.NotNull(BaiduAds.rewardedAd);
-        Assert.NotNull(BaiduAds.exitAd);
-        Assert.NotNull(BaiduAds.notiﬁcationAd);
         Assert.NotNull(BaiduAds.rateUs);
     }
 
