@@ -29,7 +29,7 @@ public class BaiduInterstitialAd {
 
         if (usePreload) {
             currentPreloadTime = 0f;
-            currentPreLoadLimitTime = reset ? preLoadLimitTime : 0;
+            currentPreLoadLimitTime = reset ? preLoadLimitTime : currentPreLoadLimitTime;
             startPreload = false;
         }
 

@@ -27,11 +27,9 @@ public class BaiduVideoAd {
         if (videoAd == null || videoAd.IsAdPlayable()) return;
         if(usePreload) {
             currentPreloadTime = 0;
-            // reset restores the full retry budget; otherwise this load gets no automatic retries.
+            // reset restores the full retry budget; otherwise the remaining budget stays.
             if(reset)
             currentPreLoadLimitTime = preLoadLimitTime;
-            else
-            currentPreLoadLimitTime = 0;
             startPreload = false;
         }
         videoAd.LoadAd();
