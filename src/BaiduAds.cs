@@ -61,10 +61,10 @@ public class BaiduAds : MonoBehaviour
         get { return instance.m_InterstitialAd;}
     }
 
-    BaiduNotificationAd m_NotiﬁcationAd;
+    BaiduNotificationAd m_NotificationAd;
     public static BaiduNotificationAd notiﬁcationAd
     {
-        get { return instance.m_NotiﬁcationAd;}
+        get { return instance.m_NotificationAd;}
     }
 
     BaiduVideoAd m_VideoAd;
@@ -113,8 +113,8 @@ public class BaiduAds : MonoBehaviour
         m_InterstitialAd = new BaiduInterstitialAd();
         m_InterstitialAd.InitData(interstitialADPID,interstitialADUsePreload,interstitialADPreloadTime,interstitialADPreloadLimitTimes,interstitialADShowTime);
 
-        m_NotiﬁcationAd = new BaiduNotificationAd();
-        m_NotiﬁcationAd.InitData(notificationADPID);
+        m_NotificationAd = new BaiduNotificationAd();
+        m_NotificationAd.InitData(notificationADPID);
 
         m_VideoAd = new BaiduVideoAd();
         m_VideoAd.InitData(baiduVideoAdPID,videoADUsePreload,videoADPreloadTime,videoADPreloadLimitTimes,videoADWaitTimes);
