@@ -169,11 +169,10 @@ public class BaiduAds : MonoBehaviour
         if (!instance.showLog)
             return;
 
-        string temp = "";
-        int tempc = objs.Length;
-        for (int i = 0; i < tempc; ++i) {
-            temp += objs[i].ToString() + (i < tempc - 1 ? "," : "");
+        string message = "";
+        for (int i = 0; i < objs.Length; ++i) {
+            message += objs[i].ToString() + (i < objs.Length - 1 ? "," : "");
         }
-        Debug.Log(temp);
+        Debug.Log(message);
     }
 }
