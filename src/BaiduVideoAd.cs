@@ -19,7 +19,7 @@ public class BaiduVideoAd {
     {
         // True while the video plays, and for videoWaitTime seconds after a fully watched one
         // ends; lastPlayTime is 0 until such a view, so the grace window never applies before it.
-        get { return m_IsShow ? true : (lastPlayTime > 0 && Time.realtimeSinceStartup - lastPlayTime < videoWaitTime); }
+        get { return m_IsShow || (lastPlayTime > 0 && Time.realtimeSinceStartup - lastPlayTime < videoWaitTime); }
         private set { m_IsShow = value; }
     }
 
