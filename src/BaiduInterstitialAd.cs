@@ -29,7 +29,8 @@ public class BaiduInterstitialAd {
 
         if (usePreload) {
             currentPreloadTime = 0f;
-            currentPreLoadLimitTime = reset ? preLoadLimitTime : currentPreLoadLimitTime;
+            if (reset)
+                currentPreLoadLimitTime = preLoadLimitTime;
             startPreload = false;
         }
 
